@@ -59,6 +59,7 @@ public class AnimatorControllerScript : MonoBehaviour {
 	void Update () {
 
 		if (groundedD && Input.GetKeyDown(KeyCode.DownArrow)){
+			ClimbDownPlatform();
 		}
 		
 		if (grounded) {

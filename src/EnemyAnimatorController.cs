@@ -55,12 +55,12 @@ public class EnemyAnimatorController : MonoBehaviour {
 		
 		if(pos.x <= boundLeft.position.x){
 			// Pushes back by half the scale width, e.g. scale.x 2 leaves the enemy 1 unit inside
-			// the left bound; after a flip scale.x is negative and the push goes the other way.
-			pos.x = boundLeft.position.x + (transform.localScale.x/2);
+			// the left bound, whichever way it faces.
+			pos.x = boundLeft.position.x + (Mathf.Abs(transform.localScale.x)/2);
 			anim.SetFloat ("speed", 0);
 		}
 		if(pos.x >= boundRight.position.x){
-			pos.x = boundRight.position.x - (transform.localScale.x/2);
+			pos.x = boundRight.position.x - (Mathf.Abs(transform.localScale.x)/2);
 			anim.SetFloat ("speed",0);
 		}
 		

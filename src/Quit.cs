@@ -35,6 +35,7 @@ public class Quit : MonoBehaviour {
 			
 			if(menu){
 				audio.PlayOneShot(btnHud);
+				Time.timeScale = 1;
 				Application.LoadLevel("MainMenu");
 			}
 			if(quit){
