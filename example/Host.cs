@@ -121,7 +121,7 @@ public static class Host {
 	// Runs one input line: its tokens set the input, then it runs one frame, or N with *N.
 	public static void Run(string line) {
 		string[] tokens = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		int times = 1;
+		int times = 1, count;
 		bool show = false;
 		Input.horizontal = 0;
 		Input.down.Clear();
@@ -137,7 +137,8 @@ public static class Host {
 				Input.up.Add(KeyCode.Mouse0);
 			} else if (token == "show") {
 				show = true;
-			} else if (token.StartsWith("*") && int.TryParse(token.Substring(1), out times)) {
+			} else if (token.StartsWith("*") && int.TryParse(token.Substring(1), out count)) {
+				times = count;
 			} else if (Enum.IsDefined(typeof(KeyCode), key)) {
 				KeyCode code = Enum.Parse<KeyCode>(key);
 				if (token.StartsWith("-")) {
