@@ -50,7 +50,7 @@ public static class Host {
 		}
 
 		GameObject player = new GameObject("Player");
-		Rigidbody2D body = player.AddComponent<Rigidbody2D>();
+		player.AddComponent<Rigidbody2D>();
 		player.AddComponent<Collider2D>();
 		Animator animator = player.AddComponent<Animator>();
 		PlaySounds sounds = Add<PlaySounds>(player);

@@ -157,6 +157,7 @@ public class GameTests {
 		text = Play("Quarto", "J", "left *70");
 		Assert.Contains("destroy Enemy", text);
 		Assert.Equal(1, Count(text, "sound enemyDie"));
+		Assert.DoesNotContain("sound clip", Run("*5").Substring(text.Length));
 	}
 
 	[Fact]

@@ -10,7 +10,8 @@ namespace UnityEngine {
 		public static void Destroy(Object obj) {
 			obj.destroyed = true;
 			GameObject gameObject = obj as GameObject;
-			if (gameObject != null) {
+			// ReferenceEquals, since == already counts the destroyed object as null.
+			if (!ReferenceEquals(gameObject, null)) {
 				foreach (Component component in gameObject.components) {
 					component.destroyed = true;
 				}
