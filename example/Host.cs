@@ -63,6 +63,7 @@ public static class Host {
 		controller.whatIsGroundD = 1 << 9;
 		controller.maxSpeed = 5;
 		controller.jumpForce = 4.5f;
+		controller.gravity = 1;
 		sounds.animatorController = controller;
 
 		GameObject fuse = Solid("Fuse", 4, 0, 0).gameObject;
@@ -87,6 +88,7 @@ public static class Host {
 		enemyController.player = player.transform;
 		enemyController.sightRadius = 4;
 		enemyController.speed = 2;
+		enemyController.gravity = 1;
 		sounds.enemyController = enemyController;
 
 		Add<Quit>(new GameObject("HUD"));
@@ -163,6 +165,7 @@ public static class Host {
 	static void Frame() {
 		frame++;
 		Time.deltaTime = 0.02f * Time.timeScale;
+		Time.time += Time.deltaTime;
 		if (frame == 1) {
 			SendAll("Start");
 		}
@@ -238,8 +241,8 @@ public static class Host {
 			bool solid;
 			if (!contacts.TryGetValue(contact.Key, out solid)) {
 				if (contact.Value) {
-					Send(a.gameObject, "OnCollisionEnter2D", new Collision2D());
-					Send(b.gameObject, "OnCollisionEnter2D", new Collision2D());
+					Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
+					Send(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
 				} else {
 					Send(a.gameObject, "OnTriggerEnter2D", b);
 					Send(b.gameObject, "OnTriggerEnter2D", a);

@@ -21,10 +21,11 @@ public class AnimatorControllerScript : MonoBehaviour {
 	public static bool collectedFuse;
 	public GameObject fuse;	
 	public float move;
+	// The global gravity before any Start changed it; each Start sets its own gravity from it, so
+	// several scripts or a reload do not stack.
+	public static Vector2 startGravity = Physics2D.gravity;
 	void Start(){
-		// Subtracting changes the global Physics2D gravity, so it stacks with every other script
-		// that does the same in Start, including each enemy.
-		Physics2D.gravity -= new Vector2(0,gravity);
+		Physics2D.gravity = startGravity - new Vector2(0,gravity);
 		anim = GetComponent<Animator> ();
 	}
 	

@@ -23,7 +23,7 @@ public class EnemyAnimatorController : MonoBehaviour {
 	public AudioClip clip;
 	
 	void Start(){
-		Physics2D.gravity -= new Vector2(0,gravity);
+		Physics2D.gravity = AnimatorControllerScript.startGravity - new Vector2(0,gravity);
 		anim = GetComponent<Animator> ();
 		playerAnim = player.GetComponent<Animator>();
 	}
@@ -78,9 +78,10 @@ public class EnemyAnimatorController : MonoBehaviour {
 		}
 		
 		if(distance <= sightRadius){
-			// Called every physics step while the player is in range, so the sound restarts
-			// repeatedly.
-			audio.Play(1);
+			// Restarted only once it has ended, so it plays through while the player stays in range.
+			if(!audio.isPlaying){
+				audio.Play(1);
+			}
 			// Compares the player's local x with the enemy's world x, which match only when the
 			// player has no offset parent.
 			if(player.localPosition.x > transform.position.x){//`segue pela direita
@@ -112,11 +113,10 @@ public class EnemyAnimatorController : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D coll){
 		if(coll == player.collider2D)
 		{
-			collEnemy = coll;
-			
-			// An enemy touched while the player's Attack flag is on is destroyed; otherwise it
-			// plays its own attack.
+			// An enemy touched while the player's Attack flag is on is destroyed, and only then
+			// marked for the death sound; otherwise it plays its own attack.
 			if(playerAnim.GetBool("Attack") == true){
+				collEnemy = coll;
 				Destroy(gameObject);
 			}else{
 				anim.SetBool ("Attack",true);

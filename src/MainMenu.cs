@@ -44,10 +44,10 @@ public class MainMenu : MonoBehaviour
 		height = 30;
 		
 		
-		// Drawn before the full-screen background, so the background covers this box.
-		GUI.Box(new Rect(left, top, 300, 50), string.Empty);//fundo do menu aparecendo primeiro
-		
 		GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), backgroundTexture);
+		
+		// Drawn after the full-screen background, so the box shows over it.
+		GUI.Box(new Rect(left, top, 300, 50), string.Empty);//fundo do menu
 		
 		
 		

@@ -26,7 +26,7 @@ public string actualStage;
 	
 	void OnCollisionEnter2D(Collision2D col){
 			
-		if(permissionToLeave){
+		if(permissionToLeave && col.gameObject.GetComponent<AnimatorControllerScript>() != null){
 			// The bound is 4 so i+1 stays at most 3, Credits; an actualStage of Credits itself
 			// would ask for index 4, which has no name.
 			for (int i = 0; i < 4; i++){//i menor que a array

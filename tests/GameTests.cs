@@ -145,6 +145,8 @@ public class GameTests {
 		Assert.Contains("load Cozinha", Run("right *90"));
 		Assert.Contains("load Credits", Run("right *90"));
 		Assert.Equal("Credits", Host.scene);
+		// Each stage's two scripts add 1 to the default gravity once, not per script or per load.
+		Assert.Equal(-10.81f, Physics2D.gravity.y, 3);
 	}
 
 	[Fact]

@@ -184,7 +184,7 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float deltaTime;
+		public static float deltaTime, time;
 		public static float timeScale = 1;
 	}
 
@@ -222,7 +222,9 @@ namespace UnityEngine {
 
 	public class Texture : Object { }
 	public class Texture2D : Texture { }
-	public class AudioClip : Object { }
+	public class AudioClip : Object {
+		public float length = 1;
+	}
 	public class GUISkin : Object { }
 	public class GUIText : Behaviour { }
 
@@ -259,7 +261,10 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Collision2D { }
+	public class Collision2D {
+		// The other object in the contact.
+		public GameObject gameObject;
+	}
 
 	public static class Physics2D {
 		public static Vector2 gravity = new Vector2(0, -9.81f);
@@ -282,9 +287,14 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
+		float end;
 
+		public bool isPlaying { get { return Time.time < end; } }
 		public void PlayOneShot(AudioClip clip) { Console.WriteLine("sound " + clip.name); }
-		public void Play(ulong delay) { Console.WriteLine("sound " + clip.name); }
+		public void Play(ulong delay) {
+			end = Time.time + clip.length;
+			Console.WriteLine("sound " + clip.name);
+		}
 	}
 
 	public class RequireComponent : Attribute {
